@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using PGNucleo;
 using PGNucleo.Controles;
 using BD;
 
@@ -56,7 +57,7 @@ namespace Modulo_ControlRondas
             var selRows = _GridAntenas.SelectedRows;
             if (selRows.Count == 0)
             {
-                PGMessageBox.Error(Modulo_ControlRondas.Properties.Resources.DebeSeleccionarUnaPlantilla);
+                PGMessageBox.Error(Properties.Resources.DebeSeleccionarUnaPlantilla);
                 return false;
             }
             int sel = selRows[0].Index;
@@ -69,7 +70,7 @@ namespace Modulo_ControlRondas
             // preselected one. A null percentage compares false and skips the question.
             if (ronda != null && ronda.porcentaje < porcMax && sel != valorInicial)
             {
-                return PGMessageBox.Preguntar(Modulo_ControlRondas.Properties.Resources.EstáSeguroDeQueDeseaAsignarUnaRondaNoÓptima);
+                return PGMessageBox.Preguntar(Properties.Resources.EstáSeguroDeQueDeseaAsignarUnaRondaNoÓptima);
             }
             return true;
         }
