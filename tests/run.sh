@@ -3,7 +3,7 @@
 # stand-in's pty library preloaded. Extra arguments go to the xunit console runner.
 set -eu
 cd "$(dirname "$0")/.."
-dotnet build tests/Modulo_ControlRondas.Tests.csproj -nologo -v q
+dotnet build tests/Modulo_ControlRondas.Tests.csproj -nologo -v q -clp:ErrorsOnly
 paquetes="${NUGET_PACKAGES:-$HOME/.nuget/packages}"
 cd tests/bin/Debug/net48
 LANG=es_ES.UTF-8 xvfb-run -a -s "-screen 0 1280x900x24" \

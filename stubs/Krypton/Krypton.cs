@@ -50,6 +50,24 @@ namespace ComponentFactory.Krypton.Toolkit
 
         public KryptonDataGridView() { GridStyles = new EstilosGrid(); }
         public EstilosGrid GridStyles { get; private set; }
+
+        // Two places where Mono's DataGridView differs from .NET's: selecting a row does not
+        // deselect the others when MultiSelect is off, and a grid without data source clears its
+        // selection when its binding context changes (when its window is created).
+        protected override void SetSelectedRowCore(int rowIndex, bool selected)
+        {
+            if (selected && !MultiSelect)
+                foreach (DataGridViewRow fila in SelectedRows)
+                    if (fila.Index != rowIndex)
+                        base.SetSelectedRowCore(fila.Index, false);
+            base.SetSelectedRowCore(rowIndex, selected);
+        }
+
+        protected override void OnBindingContextChanged(System.EventArgs e)
+        {
+            if (DataSource != null)
+                base.OnBindingContextChanged(e);
+        }
     }
 
     public class KryptonDataGridViewTextBoxColumn : DataGridViewTextBoxColumn

@@ -90,7 +90,12 @@ namespace PGNucleo
             formulario.Dock = DockStyle.Fill;
             var pagina = new TabPage(formulario.Text) { Tag = formulario };
             pagina.Controls.Add(formulario);
-            formulario.FormClosed += (s, e) => { _Ventanas.TabPages.Remove(pagina); ActualizarBarra(); };
+            formulario.FormClosed += (s, e) =>
+            {
+                _Arbol.Select();
+                _Ventanas.TabPages.Remove(pagina);
+                ActualizarBarra();
+            };
             _Ventanas.TabPages.Add(pagina);
             _Ventanas.SelectedTab = pagina;
             formulario.Show();
