@@ -162,7 +162,7 @@ namespace Modulo_ControlRondas
 			this._PGPanelRutas.BotonEliminarVisible = true;
 			this._PGPanelRutas.BotonExtra1Enabled = true;
 			this._PGPanelRutas.BotonExtra1Imagen = ((System.Drawing.Image)(resources.GetObject("_PGPanelRutas.BotonExtra1Imagen")));
-			this._PGPanelRutas.BotonExtra1Visible = false;
+			this._PGPanelRutas.BotonExtra1Visible = true;
 			this._PGPanelRutas.BotonExtra2Enabled = true;
 			this._PGPanelRutas.BotonExtra2Imagen = ((System.Drawing.Image)(resources.GetObject("_PGPanelRutas.BotonExtra2Imagen")));
 			this._PGPanelRutas.BotonExtra2Visible = false;

@@ -125,6 +125,8 @@ namespace Modulo_ControlRondas
 
 		private void _PGPanelIncidencias_BotonNuevoPulsado(object sender)
 		{
+			// No row is the edited one, so ValidaRFID checks the code against every listed incidence.
+			_DGVListaIncidencias.ClearSelection();
 			RON_Incidencia ri = new RON_Incidencia();
 			REC_Recurso r = VentanaGestionIncidencia(true, ri);
 			if (r == null)

@@ -21,7 +21,8 @@ namespace Modulo_ControlRondas.Tests
     static class Modales
     {
         private static readonly Queue<Action<Form>> _Respuestas = new Queue<Action<Form>>();
-        private static readonly HashSet<Form> _Atendidos = new HashSet<Form>();
+        /// <summary>The modal windows answered, with when their answer ended (null while it runs).</summary>
+        private static readonly Dictionary<Form, DateTime?> _Atendidos = new Dictionary<Form, DateTime?>();
         private static System.Windows.Forms.Timer _Reloj;
         private static DateTime _Desde;
         public static readonly List<string> Inesperados = new List<string>();
@@ -29,6 +30,7 @@ namespace Modulo_ControlRondas.Tests
         public static void Reiniciar()
         {
             _Respuestas.Clear();
+            _Atendidos.Clear();
             Inesperados.Clear();
             if (_Reloj == null)
             {
@@ -57,23 +59,27 @@ namespace Modulo_ControlRondas.Tests
 
         private static void Atender(object sender, EventArgs e)
         {
-            var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !_Atendidos.Contains(f));
-            if (modal == null)
+            var abiertos = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();
+            var nuevo = abiertos.LastOrDefault(f => !_Atendidos.ContainsKey(f));
+            if (nuevo != null && _Respuestas.Count > 0)
+            {
+                _Atendidos[nuevo] = null;
+                var respuesta = _Respuestas.Dequeue();
+                nuevo.BeginInvoke(new Action(() => { respuesta(nuevo); _Atendidos[nuevo] = DateTime.Now; }));
+                return;
+            }
+            var olvidado = abiertos.LastOrDefault(f => nuevo == f || _Atendidos.ContainsKey(f) && _Atendidos[f] != null);
+            if (olvidado == null || _Atendidos.Values.Any(v => v == null) && nuevo == null)
             {
                 _Desde = DateTime.Now;
                 return;
             }
-            if (_Respuestas.Count > 0)
+            if ((DateTime.Now - _Desde).TotalSeconds > 3)
             {
-                _Atendidos.Add(modal);
-                var respuesta = _Respuestas.Dequeue();
-                modal.BeginInvoke(new Action(() => respuesta(modal)));
-            }
-            else if ((DateTime.Now - _Desde).TotalSeconds > 3)
-            {
-                _Atendidos.Add(modal);
-                Inesperados.Add(modal.GetType().Name + ": " + Texto(modal));
-                modal.DialogResult = DialogResult.Cancel;
+                _Atendidos[olvidado] = DateTime.Now;
+                Inesperados.Add(olvidado.GetType().Name + ": " + Texto(olvidado));
+                olvidado.DialogResult = DialogResult.Cancel;
+                _Desde = DateTime.Now;
             }
         }
     }
@@ -121,7 +127,7 @@ namespace Modulo_ControlRondas.Tests
         /// <summary>Clicks a button of the host's toolbar.</summary>
         protected void Pulsar(string boton)
         {
-            Buscar<ToolStrip>(Contenedor, "Barra").Items[boton].PerformClick();
+            ((ToolStrip)Contenedor.Controls["Barra"]).Items[boton].PerformClick();
             Application.DoEvents();
         }
 
