@@ -266,6 +266,9 @@ namespace Modulo_ControlRondas.MonitorRondas
                     // Passing true makes the initial combo binding act as a real selection, which
                     // fills the grid and the guard plan.
                     CargaCombo(true);
+                    // The common plan was drawn when the tree selected its root, before the guards
+                    // were loaded: it is drawn again with their pictures.
+                    PGArbolZonas_DespuesSeleccionNodo(pgArbolZonas, new TreeViewEventArgs(pgArbolZonas.NodoSeleccionado));
                 }
                 catch (Exception ex)
                 {
@@ -655,7 +658,7 @@ namespace Modulo_ControlRondas.MonitorRondas
                                 // give 240 s before and 60 s after, so the later pass is used. A
                                 // tie goes to the later pass.
                                 RON_DescargaNFC RDNant = ObjetoSeleccionado.ListaPasos.OrderByDescending(o => o.Fecha).FirstOrDefault(f => f.IdIncidencia == null && f.Fecha < reg.Fecha);
-                                RON_DescargaNFC RDNpost = ObjetoSeleccionado.ListaPasos.OrderByDescending(o => o.Fecha).FirstOrDefault(f => f.IdIncidencia == null && f.Fecha > reg.Fecha);
+                                RON_DescargaNFC RDNpost = ObjetoSeleccionado.ListaPasos.OrderBy(o => o.Fecha).FirstOrDefault(f => f.IdIncidencia == null && f.Fecha > reg.Fecha);
 
                                 // If there is no earlier non-incident pass, RDNant is null and
                                 // this line throws. The empty catch below then leaves the row

@@ -148,21 +148,31 @@ namespace PAComun.Zonas
         public PLA_Zona BDZonaSeleccionada { get; set; }
         public PLA_Zona BDZonaPlanoRaiz { get; private set; }
 
-        /// <summary>A new scene with one zone object per zone, laid out in rows.</summary>
+        private List<PLA_Zona> _Zonas = new List<PLA_Zona>();
+
+        /// <summary>A new scene with one zone object per zone.</summary>
         public void Iniciar(List<PLA_Zona> zonas)
         {
-            var raiz = new SCNObjeto();
-            var distintas = zonas.Where(z => z != null).Distinct().ToList();
-            for (int i = 0; i < distintas.Count; i++)
-                raiz.AñadirHijo(new SCNObjeto_Zona { Tag = distintas[i], TituloToolTip = distintas[i].Nombre, Area = new RectangleF(10 + i % 4 * 200, 10 + i / 4 * 160, 120, 110) });
-            Escena.ObjetoRaiz = raiz;
-            BDZonaPlanoRaiz = distintas.FirstOrDefault(z => !distintas.Any(p => p.ID == z.IDPadre));
+            _Zonas = zonas.Where(z => z != null).Distinct().ToList();
+            Escena.ObjetoRaiz = new SCNObjeto();
+            CrearZonas();
+            BDZonaPlanoRaiz = _Zonas.FirstOrDefault(z => !_Zonas.Any(p => p.ID == z.IDPadre));
         }
 
-        /// <summary>Shows the zone and the zones inside it.</summary>
+        private void CrearZonas()
+        {
+            foreach (var objeto in Escena.ObjetoRaiz.Hijos)
+                objeto.Eliminar();
+            for (int i = 0; i < _Zonas.Count; i++)
+                Escena.ObjetoRaiz.AñadirHijo(new SCNObjeto_Zona { Tag = _Zonas[i], TituloToolTip = _Zonas[i].Nombre, Area = new RectangleF(10 + i % 4 * 200, 10 + i / 4 * 160, 120, 110) });
+        }
+
+        /// <summary>Loads the zone's plan afresh: the zone and the zones inside it.</summary>
         public void MostrarPlano(PLA_Zona zona)
         {
             BDZonaSeleccionada = zona;
+            if (Escena.ObjetoRaiz != null)
+                CrearZonas();
             ControlEscena.Mostrar = o => zona != null && o.Tag is PLA_Zona && (o.Tag == zona || ((PLA_Zona)o.Tag).IDPadre == zona.ID);
             ControlEscena.Invalidate();
         }

@@ -109,9 +109,11 @@ namespace PGNucleo.ArbolGenerico
                 nodo.ImageKey = nodo.SelectedImageKey = claveImagen;
         }
 
+        /// <summary>The node of the object, or of the object of the same type with the same ID (read again since).</summary>
         public TreeNode BuscarObjetoEnArbol(object objeto)
         {
-            return Todos(_Arbol.Nodes).FirstOrDefault(n => n.Tag == objeto);
+            return Todos(_Arbol.Nodes).FirstOrDefault(n => n.Tag == objeto) ?? Todos(_Arbol.Nodes).FirstOrDefault(n =>
+                objeto != null && n.Tag.GetType() == objeto.GetType() && Leer(objeto, CampoID) != null && Leer(objeto, CampoID).Equals(Leer(n.Tag, CampoID)));
         }
 
         private static IEnumerable<TreeNode> Todos(TreeNodeCollection nodos)
