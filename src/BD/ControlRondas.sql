@@ -2,7 +2,7 @@
 CREATE TABLE RON_TipoPaso (ID INTEGER PRIMARY KEY, Nombre NVARCHAR(50) NOT NULL);
 INSERT INTO RON_TipoPaso (ID, Nombre) VALUES (1, 'Tarjeta'), (2, 'Paso de ronda'), (3, 'Incidencia'), (4, 'Paso manual'), (5, 'Desconocido');
 
-CREATE TABLE RON_Plantilla (ID INTEGER PRIMARY KEY, Nombre NVARCHAR(100) NOT NULL, DuracionEstimada INT);
+CREATE TABLE RON_Plantilla (ID INTEGER PRIMARY KEY, Nombre NVARCHAR(100), DuracionEstimada INT);
 CREATE TABLE RON_MarcaPlantilla (ID INTEGER PRIMARY KEY, IDPlantilla INT NOT NULL REFERENCES RON_Plantilla(ID),
     IDRecurso INT NOT NULL REFERENCES REC_Recurso(ID), RetrasoEstimado INT NOT NULL, Orden INT);
 CREATE TABLE RON_Incidencia (ID INTEGER PRIMARY KEY, IDRecurso INT NOT NULL REFERENCES REC_Recurso(ID),

@@ -166,6 +166,7 @@ namespace BD
             if (valor == null) return DBNull.Value;
             if (valor is DateTime) return ((DateTime)valor).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             if (valor is bool) return (bool)valor ? 1 : 0;
+            if (valor is decimal) return (double)(decimal)valor;
             return valor;
         }
 
