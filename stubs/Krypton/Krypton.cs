@@ -7,12 +7,12 @@ using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Toolkit
 {
-    public enum DataGridViewStyle { List, Custom1 }
+    public enum DataGridViewStyle { Custom1 }
     public enum PaletteBackStyle { ControlClient, TabSelected, GridBackgroundCustom1, PanelRibbonTab }
-    public enum GridStyle { List, Custom1 }
-    public enum HeaderStyle { Primary, Secondary, Custom1 }
+    public enum GridStyle { Custom1 }
+    public enum HeaderStyle { Custom1 }
     [System.Flags]
-    public enum PaletteDrawBorders { None = 0, Top = 1, Bottom = 2, Left = 4, Right = 8 }
+    public enum PaletteDrawBorders { Top = 1, Bottom = 2, Left = 4, Right = 8 }
 
     public class KryptonForm : Form
     {

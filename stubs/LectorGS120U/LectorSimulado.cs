@@ -81,7 +81,7 @@ namespace LectorGS120U
         }
 
         /// <summary>The reply to one command of the reader's protocol.</summary>
-        public string Responder(string orden)
+        private string Responder(string orden)
         {
             switch (orden.Substring(0, 1))
             {

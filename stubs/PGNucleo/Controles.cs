@@ -17,7 +17,6 @@ namespace PGNucleo
         public event Delegate_BotonPulsado BotonSubirPulsado;
         public event Delegate_BotonPulsado BotonBajarPulsado;
         public event Delegate_BotonPulsado BotonExtra1Pulsado;
-        public event Delegate_BotonPulsado BotonExtra2Pulsado;
 
         private readonly ToolStrip _Barra = new ToolStrip { Name = "Barra", Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
         private readonly ToolStripButton _Nuevo, _Editar, _Eliminar, _Subir, _Bajar, _Extra1, _Extra2;
@@ -31,7 +30,7 @@ namespace PGNucleo
             _Subir = Boton("Subir", () => BotonSubirPulsado);
             _Bajar = Boton("Bajar", () => BotonBajarPulsado);
             _Extra1 = Boton("Extra1", () => BotonExtra1Pulsado);
-            _Extra2 = Boton("Extra2", () => BotonExtra2Pulsado);
+            _Extra2 = Boton("Extra2", () => null);
             Controls.Add(_Barra);
         }
 

@@ -105,7 +105,7 @@ namespace PGNucleo.SCN
 
     public class SCNEscena
     {
-        public enum TipoModoSeleccionObjetos { PuntoAPunto, Rectangulo }
+        public enum TipoModoSeleccionObjetos { PuntoAPunto }
 
         public SCNObjeto ObjetoRaiz { get; set; }
         public TipoModoSeleccionObjetos ModoSeleccion { get; set; }

@@ -14,7 +14,6 @@ namespace PGNucleo
         public class PGCategoriaVentana
         {
             public string Titulo { get; set; }
-            public string Descripcion { get; set; }
             public bool IncluirTituloEnDescripcion { get; set; }
             public int NumPanel { get; set; }
             public Control Panel { get; set; }
