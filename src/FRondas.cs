@@ -182,9 +182,8 @@ namespace Modulo_ControlRondas
             {
                 _Lector.CommitTransaction();
                 _Lector.SetLogout();
-                _Lector.Desconectar();
+                Desconectar();
                 _DescargaPendiente = false;
-                lbEstado.Text = Resources.LectorDesconectado;
             }
         }
 
