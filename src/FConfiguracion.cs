@@ -120,7 +120,8 @@ namespace Modulo_ControlRondas
 			// is what hides them when the grid is refilled.
 			inc_borradas.Add(ri);
 
-			RellenarListaIncidencias();
+			// Only the deleted row leaves the grid: the context's table lacks the incidences not yet saved.
+			_DGVListaIncidencias.Rows.Remove(dgv);
 		}
 
 		private void _PGPanelIncidencias_BotonNuevoPulsado(object sender)

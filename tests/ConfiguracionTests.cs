@@ -285,11 +285,14 @@ namespace Modulo_ControlRondas.Tests
             guardada = new BDDataContext().RON_Incidencias.Single();
             Assert.Equal(new object[] { "Fuga de agua", false, "00000000B2" }, new object[] { guardada.Nombre, guardada.Alerta, guardada.REC_Recurso.Nombre });
 
+            // An incidence not yet saved stays listed when a stored one is deleted.
+            Incidencia(gestor => { gestor["Nombre"].Valor = "Humo"; gestor["CodigoRFID"].Valor = "00000000B3"; });
+            Pulsar(panel, "Nuevo");
             Seleccionar(Buscar<DataGridView>(configuracion, "_DGVListaIncidencias"), 0);
             Pulsar(panel, "Eliminar");
-            Assert.Empty(Incidencias(configuracion));
+            Assert.Equal(new[] { "Humo |  | False | 00000000B3" }, Incidencias(configuracion));
             Pulsar("Guardar");
-            Assert.Empty(new BDDataContext().RON_Incidencias);
+            Assert.Equal("Humo", new BDDataContext().RON_Incidencias.Single().Nombre);
         }
 
         /// <summary>

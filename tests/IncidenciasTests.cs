@@ -79,7 +79,7 @@ namespace Modulo_ControlRondas.Tests
             desde.Checked = true;
             Assert.Equal(new[] { "20/01 10:00" }, Buscar(incidencias).Select(f => f.Substring(0, 11)));
             desde.Checked = false;
-            hasta.Value = new DateTime(2024, 1, 15, 8, 0, 0);
+            hasta.Value = new DateTime(2024, 1, 10, 8, 0, 0);
             hasta.Checked = true;
             Assert.Equal(new[] { "10/01 10:00" }, Buscar(incidencias).Select(f => f.Substring(0, 11)));
             hasta.Checked = false;

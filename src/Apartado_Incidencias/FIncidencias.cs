@@ -97,9 +97,9 @@ namespace Modulo_ControlRondas.Apartado_Incidencias
 
             if ( fechaInicio.Checked )
                 consulta = consulta.Where( i => i.Fecha >= fechaInicio.Value.Date );
-            // The bound is midnight of the chosen day, compared with the stored Fecha.
+            // The chosen day is the last one searched: steps before the next day's midnight.
             if ( fechaFinal.Checked )
-                consulta = consulta.Where( i => i.Fecha <= fechaFinal.Value.Date );
+                consulta = consulta.Where( i => i.Fecha < fechaFinal.Value.Date.AddDays( 1 ) );
             // When the "all" option is chosen, neither Procesada filter applies.
             if ( abiertoRadioButton.Checked )
                 consulta = consulta.Where( i => i.Procesada == false );
