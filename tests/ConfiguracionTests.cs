@@ -80,9 +80,11 @@ namespace Modulo_ControlRondas.Tests
         {
             var configuracion = Abrir<FConfiguracion>();
             var rutas = Panel(configuracion, "_PGPanelRutas");
+            var tomaEntrada = false;
 
             Ruta((lista, grid) =>
             {
+                tomaEntrada = Buscar<TextBox>(lista, "tbNombre").Enabled && Buscar<ToolStrip>(lista, "Barra").Items["Nuevo"].Enabled && grid.Enabled;
                 Buscar<TextBox>(lista, "tbNombre").Text = "Ruta norte";
                 ElegirEtiquetas("Puerta", "Almacén");
                 Pulsar(Panel(lista, "_PGLectores"), "Nuevo");
@@ -90,6 +92,7 @@ namespace Modulo_ControlRondas.Tests
                 grid.Rows[1].Cells["Col_Mins"].Value = "10";
             });
             Pulsar(rutas, "Nuevo");
+            Assert.True(tomaEntrada);
             Assert.Equal(new[] { "Ruta norte | Pasos: 2 Duración Estimada: 15 min. | Pasos: Almacén; Puerta" }, Rutas(configuracion));
             Assert.Equal(new[] { "1:Almacén:5", "2:Puerta:10" }, Marcas("Ruta norte"));
 

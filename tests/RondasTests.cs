@@ -168,9 +168,11 @@ namespace Modulo_ControlRondas.Tests
             // Picking a worse one asks first: answered no, the list stays open.
             var listas = new List<string[]>();
             var mensajes = new List<string>();
+            var tomaEntrada = false;
             Modales.Responder(d =>
             {
                 var grid = Buscar<DataGridView>(d, "_GridAntenas");
+                tomaEntrada = grid.Enabled;
                 listas.Add(grid.Rows.Cast<DataGridViewRow>().Select(f => f.Cells[1].Value + "|" + f.Cells[2].Value + "|" + f.Selected).ToArray());
                 grid.Rows[2].Selected = true;
                 Aceptar(d);
@@ -181,6 +183,7 @@ namespace Modulo_ControlRondas.Tests
             Modales.Mensaje(mensajes, DialogResult.No);
             DobleClic(Buscar<DataGridView>(rondas, "_GridRondas"), 0);
 
+            Assert.True(tomaEntrada);
             Assert.Equal(new[] { "Ronda libre||False", "Ruta 1|100|True", "Ruta 2|50|False" }, listas.Single());
             Assert.Equal(2, mensajes.Count);
             Assert.Equal(new[] { "Ruta 2", "Ana Pérez", "50" }, Filas(rondas, "_GridRondas").Single().Where((c, i) => i == 0 || i == 1 || i == 4));

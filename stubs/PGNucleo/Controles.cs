@@ -82,6 +82,14 @@ namespace PGNucleo
         {
             DefaultCellStyle.WrapMode = DataGridViewTriState.True;
         }
+
+        /// <summary>Mono does not size the rows to their cells: the grid's rows are made two lines high.</summary>
+        protected override void OnDataGridViewChanged()
+        {
+            base.OnDataGridViewChanged();
+            if (DataGridView != null)
+                DataGridView.RowTemplate.Height = 2 * DataGridView.Font.Height + 6;
+        }
     }
 
     public class PGTextoCompuesto

@@ -27,6 +27,8 @@ namespace PGNucleo
                 formulario.TopLevel = false;
                 formulario.FormBorderStyle = FormBorderStyle.None;
                 formulario.Visible = true;
+                // Mono's ShowDialog disables every other open form, the held one too.
+                Shown += (s, e) => formulario.Enabled = true;
             }
             var botones = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             var cancelar = new Button { Name = "Cancelar", Text = "Cancelar", DialogResult = DialogResult.Cancel };
