@@ -4,10 +4,12 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BD;
 using PAComun.Zonas;
 using PGNucleo;
+using PGNucleo.ArbolGenerico;
 using PGNucleo.SCN;
 using Modulo_ControlRondas.MonitorRondas;
 using Xunit;
@@ -127,6 +129,26 @@ namespace Modulo_ControlRondas.Tests
             Assert.Equal(6, Pasos(monitor).Length);
             Assert.Equal("Planta 1", Buscar<PAVisorPlano>(monitor, "paVisorPlanoVigilantes").BDZonaSeleccionada.Nombre);
             Assert.Equal(new Dictionary<string, string> { { "Ana Pérez", "Planta 1" }, { "Luis Gil", "Planta 2" } }, GuardiasEnPlano(Buscar<PAVisorPlano>(monitor, "paVisordePlanos")));
+        }
+
+        /// <summary>The 30 s tick repaints the guard shown and the common plan, with a zone other than the root chosen in the tree.</summary>
+        [Fact]
+        public void ElTemporizadorRepintaAlVigilanteMostradoYElPlanoComun()
+        {
+            var monitor = Abrir<FMonitorRondas>();
+            var arbol = Buscar<TreeView>(Buscar<PGArbolGenerico>(monitor, "pgArbolZonas"), "Arbol");
+            Assert.True(arbol.Enabled);
+            arbol.SelectedNode = arbol.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Planta 1");
+            Application.DoEvents();
+            Insertar(dc => Paso(dc, _Ana, 30, 100, null, "g6"));
+
+            var temporizador = typeof(FMonitorRondas).GetField("_Timer_Actualizar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(monitor);
+            typeof(FMonitorRondas).GetMethod("_Timer_Actualizar_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(monitor, new[] { temporizador, EventArgs.Empty });
+            Assert.Equal(6, Pasos(monitor).Length);
+            Assert.Equal("Planta 1", Buscar<PAVisorPlano>(monitor, "paVisorPlanoVigilantes").BDZonaSeleccionada.Nombre);
+            var plano = Buscar<PAVisorPlano>(monitor, "paVisordePlanos");
+            Assert.Equal(new[] { 100, 101 }, plano.Escena.Objetos.OfType<SCNObjeto_Imagen>().Where(o => !(o is SCNObjeto_Parpadeo)).Select(o => o.ID).OrderBy(i => i));
+            Assert.Equal(new Dictionary<string, string> { { "Ana Pérez", "Planta 1" }, { "Luis Gil", "Planta 1" } }, GuardiasEnPlano(plano));
         }
 
         [Fact]

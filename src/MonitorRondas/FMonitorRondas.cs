@@ -1153,9 +1153,9 @@ namespace Modulo_ControlRondas.MonitorRondas
                     ObjetoSeleccionado = ObjetosLocalizados.FirstOrDefault();
                 }
 
-                // A null idTrabajador becomes 0, which only passes EsNecesarioRepintar if a guard
-                // has ID 0. Without that, a timer tick only rebuilds the combo.
-                if (EsNecesarioRepintar(idTrabajador ?? 0))
+                // A timer tick (null idTrabajador) checks the guard shown; with none shown it only
+                // rebuilds the combo.
+                if (EsNecesarioRepintar(idTrabajador ?? ObjetoSeleccionado?.IDVigilante ?? 0))
                 {
                     Int32? iVigilanteSeleccionado = null;
                     if (ObjetoSeleccionado != null)
@@ -1184,6 +1184,20 @@ namespace Modulo_ControlRondas.MonitorRondas
                         TreeNode NodoPlano = pgArbolZonas.NodoSeleccionado;
                         CargarArbol();
 
+                        PLA_Zona zona = new PLA_Zona();
+                        if (NodoPlano != null)
+                        {
+                            zona = NodoPlano.Tag as PLA_Zona;
+                        }
+                        else
+                        {
+                            zona = pgArbolZonas.NodoRaiz.Tag as PLA_Zona;
+                        }
+
+                        PAVisordePlanos_OnZonaSeleccionadaCambiada(null, zona);
+
+                        // The zone selection above draws the readers and the old guards, so the
+                        // pictures are removed after it.
                         // Image objects are collected into a list first and removed in a second
                         // pass, so the scene collection is not changed while it is being
                         // enumerated.
@@ -1197,18 +1211,6 @@ namespace Modulo_ControlRondas.MonitorRondas
                         {
                             paVisordePlanos.Escena.EliminarObjeto(l);
                         }
-
-                        PLA_Zona zona = new PLA_Zona();
-                        if (NodoPlano != null)
-                        {
-                            zona = NodoPlano.Tag as PLA_Zona;
-                        }
-                        else
-                        {
-                            zona = pgArbolZonas.NodoRaiz.Tag as PLA_Zona;
-                        }
-
-                        PAVisordePlanos_OnZonaSeleccionadaCambiada(null, zona);
                     }
 
                     CargaCombo(false);
