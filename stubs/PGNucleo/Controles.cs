@@ -78,17 +78,27 @@ namespace PGNucleo
     /// <summary>Grid column whose cells show a PGTextoCompuesto as its title over its description.</summary>
     public class PGDataGridViewColumn_Extra : DataGridViewColumn
     {
-        public PGDataGridViewColumn_Extra() : base(new DataGridViewTextBoxCell())
+        public PGDataGridViewColumn_Extra() : base(new CeldaExtra())
         {
             DefaultCellStyle.WrapMode = DataGridViewTriState.True;
         }
 
-        /// <summary>Mono does not size the rows to their cells: the grid's rows are made two lines high.</summary>
+        /// <summary>Mono does not size the rows to a changed value: the grid's rows start two lines high.</summary>
         protected override void OnDataGridViewChanged()
         {
             base.OnDataGridViewChanged();
             if (DataGridView != null)
                 DataGridView.RowTemplate.Height = 2 * DataGridView.Font.Height + 6;
+        }
+
+        /// <summary>Mono's row sizing leaves no room for the cell's border, which hides the second line: it is added.</summary>
+        private class CeldaExtra : DataGridViewTextBoxCell
+        {
+            protected override Size GetPreferredSize(Graphics graphics, DataGridViewCellStyle cellStyle, int rowIndex, Size constraintSize)
+            {
+                Size tamaño = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
+                return new Size(tamaño.Width, tamaño.Height + 6);
+            }
         }
     }
 
