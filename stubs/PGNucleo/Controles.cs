@@ -83,12 +83,16 @@ namespace PGNucleo
             DefaultCellStyle.WrapMode = DataGridViewTriState.True;
         }
 
-        /// <summary>Mono does not size the rows to a changed value: the grid's rows start two lines high.</summary>
+        /// <summary>Mono does not size a row to a changed value: the row of a changed cell of this column is sized.</summary>
         protected override void OnDataGridViewChanged()
         {
             base.OnDataGridViewChanged();
             if (DataGridView != null)
-                DataGridView.RowTemplate.Height = 2 * DataGridView.Font.Height + 6;
+                DataGridView.CellValueChanged += (s, e) =>
+                {
+                    if (e.ColumnIndex == Index && e.RowIndex >= 0 && DataGridView.AutoSizeRowsMode != DataGridViewAutoSizeRowsMode.None)
+                        DataGridView.AutoResizeRow(e.RowIndex);
+                };
         }
 
         /// <summary>Mono's row sizing leaves no room for the cell's border, which hides the second line: it is added.</summary>
