@@ -76,7 +76,7 @@ namespace Modulo_ControlRondas
                 {
                     if((DateTime.UtcNow - tiempoEspera).TotalMilliseconds > numMilisegundos)
                     {
-                        // Null means a timeout; callers that index strRetorno[0] throw on it.
+                        // Null means a timeout; callers read it as a reply other than "A".
                         return null;
                     }
                 }
@@ -90,9 +90,8 @@ namespace Modulo_ControlRondas
                     {
                         lstMensaje = new List<byte>();
                     }
-                    else if(_BufferLectura[0] == CR)
+                    else if(_BufferLectura[0] == CR && lstMensaje != null)
                     {
-                        // A CR with no STX before it leaves lstMensaje null, so this line throws.
                         return Encoding.ASCII.GetString(lstMensaje.ToArray());
                     }
                     else if(lstMensaje != null)
@@ -211,7 +210,7 @@ namespace Modulo_ControlRondas
         {
             this.Set("N");
             string strRetorno = this.Get();
-            if(strRetorno[0] == 'A')
+            if(strRetorno?[0] == 'A')
             {
                 int numRegistro = int.Parse(strRetorno.Substring(1, 4), System.Globalization.NumberStyles.HexNumber);
                 if(this.NumeroRegistrosPendienteDescarga != null)
@@ -233,7 +232,7 @@ namespace Modulo_ControlRondas
             string strRetorno = this.Get();
             fecha = DateTime.Now;
             codigo = null;
-            if(strRetorno[0] == 'A') // Hay registro
+            if(strRetorno?[0] == 'A') // Hay registro
             {
                 // Characters 1-8 are the date and 9-14 the time, e.g. "A20240131235959..." parses
                 // to 31 Jan 2024 23:59:59.
@@ -249,7 +248,7 @@ namespace Modulo_ControlRondas
 
                 return 1;
             }
-            else if(strRetorno[0] == 'E') // No hay registros
+            else if(strRetorno?[0] == 'E') // No hay registros
             {
                 if(NoRegistrosPendientesLectura != null)
                 {
@@ -257,7 +256,7 @@ namespace Modulo_ControlRondas
                 }
                 return 0;
             }
-            else if(strRetorno[0] == 'D') // Acceso denegado, necesita Login
+            else if(strRetorno?[0] == 'D') // Acceso denegado, necesita Login
             {
                 if(ErrorProcesoLectura != null)
                 {
@@ -265,7 +264,7 @@ namespace Modulo_ControlRondas
                 }
                 return -1;
             }
-            else if(strRetorno[0] == 'F') // Lectura erronea
+            else if(strRetorno?[0] == 'F') // Lectura erronea
             {
                 if(ErrorProcesoLectura != null)
                 {
@@ -298,7 +297,7 @@ namespace Modulo_ControlRondas
         {
             this.Set("R");
             string sRetorno = this.Get();
-            if(sRetorno[0] == 'A')
+            if(sRetorno?[0] == 'A')
             {
                 return true;
             }
@@ -309,7 +308,7 @@ namespace Modulo_ControlRondas
         {
             this.Set("E");
             string strRetorno = this.Get();
-            if(strRetorno[0] == 'A')
+            if(strRetorno?[0] == 'A')
             {
                 return true;
             }
@@ -323,15 +322,15 @@ namespace Modulo_ControlRondas
         {
             this.Set("S" + DateTime.Now.ToString("yyyyMMddHHmmss"));
             string strRetorno = this.Get();
-            if(strRetorno[0] == 'A')
+            if(strRetorno?[0] == 'A')
             {
                 return true;
             }
-            else if(strRetorno[0] == 'I')
+            else if(strRetorno?[0] == 'I')
             {
                 return false;
             }
-            else if(strRetorno[0] == 'C')
+            else if(strRetorno?[0] == 'C')
             {
                 return false;
             }

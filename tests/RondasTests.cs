@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -230,6 +231,29 @@ namespace Modulo_ControlRondas.Tests
                 Assert.True(gs120u.PonerHora());
                 gs120u.SetLogout();
                 gs120u.Desconectar();
+            }
+
+            // A reader that does not answer in time fails each call; a CR before any STX is dropped.
+            File.Delete("/dev/ttyUSB9");
+            File.Delete("/tmp/lectorMudo");
+            var mudo = Process.Start(new ProcessStartInfo("socat", "pty,link=/dev/ttyUSB9,raw,echo=0 pty,link=/tmp/lectorMudo,raw,echo=0") { UseShellExecute = false });
+            try
+            {
+                for (int i = 0; i < 100 && !(File.Exists("/dev/ttyUSB9") && File.Exists("/tmp/lectorMudo")); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.True(gs120u.Conectar("/dev/ttyUSB9"));
+                DateTime fecha;
+                string codigo;
+                Assert.Equal(-1, gs120u.GetNumRegistros());
+                Assert.Equal(-1, gs120u.GetNextRegistro(out fecha, out codigo));
+                Assert.False(gs120u.RollbackTransaction() || gs120u.CommitTransaction() || gs120u.PonerHora());
+                File.WriteAllText("/tmp/lectorMudo", "\r\u0002A0003\r");
+                Assert.Equal(3, gs120u.GetNumRegistros());
+                gs120u.Desconectar();
+            }
+            finally
+            {
+                mudo.Kill();
             }
         }
     }
