@@ -211,7 +211,8 @@ namespace Modulo_ControlRondas
                     {
                         DataSourceSQL = $"SELECT ID, Nombre FROM RON_TipoPaso",
                         DisplayMember = "Nombre",
-                        ValueMember = "ID",
+                        // The view's TipoPaso column holds the type's name, so the name is the value.
+                        ValueMember = "Nombre",
                         Obligatorio = false,
                         TextoAyuda = Properties.Resources.TipoDePaso,
                         Configurable = true

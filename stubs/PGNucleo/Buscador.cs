@@ -203,20 +203,26 @@ namespace PGNucleo.Clases.Areas.PGBuscador
         public bool Obligatorio { get; set; }
         public bool Configurable { get; set; }
 
+        /// <summary>The ValueMember of each item, by the item's index: what the condition compares.</summary>
+        private readonly List<object> _Valores = new List<object> { null };
+
         protected override Control CrearControl()
         {
             var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
             combo.Items.Add("");
             using (var dc = new BDDataContext())
                 foreach (DataRow fila in dc.Consultar(DataSourceSQL, null).Rows)
+                {
                     combo.Items.Add(Convert.ToString(fila[DisplayMember]));
+                    _Valores.Add(fila[ValueMember]);
+                }
             return combo;
         }
 
         internal override string Condicion(string columna, Dictionary<string, object> parametros)
         {
-            var valor = ((ComboBox)Control).SelectedItem as string;
-            return string.IsNullOrEmpty(valor) ? null : columna + " = " + Parametro(parametros, valor);
+            int indice = ((ComboBox)Control).SelectedIndex;
+            return indice <= 0 ? null : columna + " = " + Parametro(parametros, _Valores[indice]);
         }
     }
 
