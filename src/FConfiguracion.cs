@@ -349,7 +349,7 @@ namespace Modulo_ControlRondas
             // A route that came from an earlier Cargar context is not tracked by the current one,
             // so it is attached before its steps and the route itself are queued for deletion.
             if (!_DC.IsAttached(ri))
-                _DC.RON_Plantillas.InsertOnSubmit(ri);
+                _DC.RON_Plantillas.Attach(ri);
             // The steps are deleted explicitly before the route.
             _DC.RON_MarcaPlantillas.DeleteAllOnSubmit(ri.RON_MarcaPlantillas);
             _DC.RON_Plantillas.DeleteOnSubmit(ri);// No me fío de los borrados en cascada.
@@ -370,12 +370,13 @@ namespace Modulo_ControlRondas
                 int pos = _DGVRutas.Rows.Add(1);
                 InsertarRutaEnLista(pos, ruta);
                 _DC.RON_Plantillas.InsertOnSubmit(ruta);
-                // Unlike incidences, a new or duplicated route is written to the database at once
-                // instead of waiting for Guardar.
-                _DC.SubmitChanges();
+                // Unlike incidences, a new or duplicated route is written to the database at once,
+                // with whatever else is pending, through Guardar: a failed submit is a warning.
+                Guardar();
             }
             else
-                Cargar();
+                // A cancelled route left nothing pending; the other pending changes stay.
+                RellenarListaRutas();
         }
 
         private void RellenarListaRutas()

@@ -294,6 +294,10 @@ namespace Modulo_ControlRondas.Tests
             Seleccionar(Buscar<DataGridView>(configuracion, "_DGVListaIncidencias"), 0);
             Pulsar(panel, "Eliminar");
             Assert.Equal(new[] { "Humo |  | False | 00000000B3" }, Incidencias(configuracion));
+            // A route dialog cancelled meanwhile keeps those changes pending.
+            Ruta((lista, grid) => Buscar<Button>(lista.Parent.FindForm(), "Cancelar").PerformClick(), false);
+            Pulsar(Panel(configuracion, "_PGPanelRutas"), "Nuevo");
+            Assert.Equal(new[] { "Humo |  | False | 00000000B3" }, Incidencias(configuracion));
             Pulsar("Guardar");
             Assert.Equal("Humo", new BDDataContext().RON_Incidencias.Single().Nombre);
         }

@@ -81,6 +81,7 @@ namespace BD
         }
 
         public void InsertOnSubmit(T entidad) { _Contexto.Insertar(entidad); }
+        public void Attach(T entidad) { _Contexto.Adjuntar(entidad); }
         public void DeleteOnSubmit(T entidad) { _Contexto.Eliminar(entidad); }
         public void DeleteAllOnSubmit(IEnumerable<T> entidades)
         {
@@ -277,6 +278,14 @@ namespace BD
                 return;
             entidad.Contexto = this;
             _Insertar.Add(entidad);
+        }
+
+        /// <summary>A stored row from another context is tracked here as if read now.</summary>
+        internal void Adjuntar(EntidadBD entidad)
+        {
+            entidad.Contexto = this;
+            entidad.Leidos = Valores(entidad);
+            Mapa(entidad.GetType())[entidad.ID] = entidad;
         }
 
         internal void Eliminar(EntidadBD entidad)
