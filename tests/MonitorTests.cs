@@ -70,12 +70,14 @@ namespace Modulo_ControlRondas.Tests
         [Fact]
         public void ElMonitorMuestraLosVigilantesSusPasosYCierraRondas()
         {
+            Insertar(dc => dc.Ejecutar("insert into REC_Recurso (ID, IDTipoRecurso, IDZona, NSerie) values (102, -80, 3, 'NFC-3')", null));
             var monitor = Abrir<FMonitorRondas>();
             var plano = Buscar<PAVisorPlano>(monitor, "paVisordePlanos");
             var planoVigilantes = Buscar<PAVisorPlano>(monitor, "paVisorPlanoVigilantes");
             var combo = Buscar<ComboBox>(monitor, "_CBVigilantes");
 
-            // The tree and the common plan hold the zones with readers and their parents.
+            // The tree and the common plan hold the zones with readers and their parents, each once.
+            Assert.Equal(new[] { "Centro", "Planta 1", "Planta 2" }, monitor.ListaZonas.Select(z => z.Nombre).OrderBy(n => n));
             Assert.Equal(new[] { "Centro", "Planta 1", "Planta 2" }, plano.Escena.Objetos.OfType<SCNObjeto_Zona>().Select(o => ((PLA_Zona)o.Tag).Nombre).OrderBy(n => n));
             var lector = plano.Escena.Objetos.OfType<SCNObjeto_Imagen>().Single(o => o.ID == 100);
             Assert.Contains("Ana Pérez", lector.TextoToolTip);

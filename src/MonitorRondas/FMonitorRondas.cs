@@ -25,7 +25,7 @@ namespace Modulo_ControlRondas.MonitorRondas
         #region Atributos
         private BDDataContext _DC;
         /// <summary>
-        /// Maps a tree node index to whether the node was expanded because of a plan click. It is
+        /// Maps a tree node's zone ID to whether the node was expanded because of a plan click. It is
         /// used by EstadoAnteriorNodo.
         /// </summary>
         private Dictionary<Int32, Boolean> EstadosNodos = new Dictionary<Int32, Boolean>();
@@ -473,9 +473,8 @@ namespace Modulo_ControlRondas.MonitorRondas
                         pgArbolZonas.Focus();
                         if (pgArbolZonas.NodoSeleccionado.IsExpanded == false && EstadoAnteriorNodo(pgArbolZonas.NodoSeleccionado))
                         {
-                            // Add throws if the key is already present. The exception is caught
-                            // and logged below, and the node is then not expanded.
-                            EstadosNodos.Add(pgArbolZonas.NodoSeleccionado.Index, true);
+                            // EstadoAnteriorNodo returned true, so the zone has no key yet.
+                            EstadosNodos.Add(((PLA_Zona)pgArbolZonas.NodoSeleccionado.Tag).ID, true);
                             pgArbolZonas.NodoSeleccionado.Expand();
                         }
                     }
@@ -660,10 +659,8 @@ namespace Modulo_ControlRondas.MonitorRondas
                                 RON_DescargaNFC RDNant = ObjetoSeleccionado.ListaPasos.OrderByDescending(o => o.Fecha).FirstOrDefault(f => f.IdIncidencia == null && f.Fecha < reg.Fecha);
                                 RON_DescargaNFC RDNpost = ObjetoSeleccionado.ListaPasos.OrderBy(o => o.Fecha).FirstOrDefault(f => f.IdIncidencia == null && f.Fecha > reg.Fecha);
 
-                                // If there is no earlier non-incident pass, RDNant is null and
-                                // this line throws. The empty catch below then leaves the row
-                                // without a reader tag.
-                                TimeSpan ts = reg.Fecha.Subtract(RDNant.Fecha);
+                                // With no earlier non-incident pass, the later pass is used.
+                                TimeSpan ts = RDNant == null ? TimeSpan.MaxValue : reg.Fecha.Subtract(RDNant.Fecha);
                                 // When no later pass exists, the incident is placed at the
                                 // previous reader.
                                 if (RDNpost == null)
@@ -939,17 +936,17 @@ namespace Modulo_ControlRondas.MonitorRondas
 
             #region Funciones Privadas
             /// <summary>
-            /// Returns false and forgets the stored state when node.Index was marked as expanded.
-            /// An index that is missing throws KeyNotFoundException, and that counts as true. Keys
-            /// are sibling indexes, so nodes under different parents share them.
+            /// Returns false and forgets the stored state when the node's zone was marked as
+            /// expanded. A zone ID that is missing throws KeyNotFoundException, and that counts as
+            /// true.
             /// </summary>
             private Boolean EstadoAnteriorNodo(TreeNode node)
             {
                 try
                 {
-                    if (EstadosNodos[node.Index] == true)
+                    if (EstadosNodos[((PLA_Zona)node.Tag).ID] == true)
                     {
-                    EstadosNodos.Remove(node.Index);
+                    EstadosNodos.Remove(((PLA_Zona)node.Tag).ID);
                        return false;
                     }
                    return true;
@@ -991,12 +988,11 @@ namespace Modulo_ControlRondas.MonitorRondas
                     ListaTipoZona = _DC.PLA_TipoZonas.OrderBy(x => x.Nombre).ToList();
 
                     // Only zones that have at least one resource with IDTipoRecurso -80 are
-                    // loaded. A zone with several such resources appears once per resource,
-                    // because of the join.
+                    // loaded. A zone with several such resources is loaded once.
                     ListaZonas = (from c in _DC.PLA_Zonas
                                       join r in _DC.REC_Recursos on (Int32?)c.ID equals r.IDZona
                                       where r.IDTipoRecurso == -80
-                                      select c).ToList();
+                                      select c).Distinct().ToList();
 
                     CargaPadres(ListaZonas);
                     #endregion
