@@ -86,8 +86,8 @@ namespace Modulo_ControlRondas.Apartado_Configuracion {
             bool err = string.IsNullOrEmpty(tbNombre.Text.Trim());
             if (err) {
                 strBuild.AppendLine(Resources.ElNombreDeLaRutaNoPuedeDejarseVacío);
-                tbNombre.BackColor = Colour(err);
             }
+            tbNombre.BackColor = Colour(err);
             
             bool paso_errored = false;
             bool value_errored = false;

@@ -139,6 +139,7 @@ namespace Modulo_ControlRondas.Apartado_Incidencias
                 paso.Comentario = ventana.Comentario;
                 paso.Procesada = ventana.Procesado;
             }
+            ventana.Dispose();
         }
 
         protected override void Dispose( bool disposing )
