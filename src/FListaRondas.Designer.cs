@@ -62,7 +62,7 @@ namespace Modulo_ControlRondas
             this._PGLectores.Imagen = null;
             this._PGLectores.Name = "_PGLectores";
             this._PGLectores.SoloLectura = false;
-            this._PGLectores.Load += new System.EventHandler(this._PanelReglasAlarma_Load);
+            this._PGLectores.Load += new System.EventHandler(this._PGLectores_Load);
             // 
             // _GridAntenas
             // 

@@ -75,7 +75,7 @@ namespace Modulo_ControlRondas
             return true;
         }
 
-        private void _PanelReglasAlarma_Load(object sender, EventArgs e)
+        private void _PGLectores_Load(object sender, EventArgs e)
         {
             EscribeDatosEnControles();
         }

@@ -187,7 +187,7 @@ namespace Modulo_ControlRondas.Apartado_Configuracion {
             };
         }
 
-        private void _PanelReglasAlarma_Load(object sender, EventArgs e) {
+        private void _PGLectores_Load(object sender, EventArgs e) {
             EscribeDatosEnControles();
             EnableGrid();
         }
@@ -392,7 +392,7 @@ namespace Modulo_ControlRondas.Apartado_Configuracion {
             this._PGLectores.BotonSubirPulsado += new PGControlPanelGestion.Delegate_BotonPulsado(this._PGLectores_BotonSubirPulsado);
             this._PGLectores.BotonBajarPulsado += new PGControlPanelGestion.Delegate_BotonPulsado(this._PGLectores_BotonBajarPulsado);
             this._PGLectores.BotonExtra1Pulsado += new PGControlPanelGestion.Delegate_BotonPulsado(this._PGLectores_BotonExtra1Pulsado);
-            this._PGLectores.Load += new EventHandler(this._PanelReglasAlarma_Load);
+            this._PGLectores.Load += new EventHandler(this._PGLectores_Load);
             this._GridAntenas.AllowUserToAddRows = false;
             this._GridAntenas.AllowUserToDeleteRows = false;
             this._GridAntenas.AllowUserToResizeRows = false;
