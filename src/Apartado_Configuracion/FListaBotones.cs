@@ -334,8 +334,7 @@ namespace Modulo_ControlRondas.Apartado_Configuracion {
             int i = row.Index;
             int j = up ? i - 1 : i + 1;
             if (j >= 0 && j < _GridAntenas.Rows.Count) {
-                var otherrow = _GridAntenas.Rows[i];
-                _GridAntenas.Rows.Remove(otherrow);
+                _GridAntenas.Rows.Remove(row);
                 _GridAntenas.Rows.Insert(j, row);
                 _GridAntenas.Rows[i].Selected = false;
                 _GridAntenas.Rows[j].Selected = true;
