@@ -180,9 +180,9 @@ namespace Modulo_ControlRondas
 
 		REC_Recurso VentanaGestionIncidencia(bool esNuevo, RON_Incidencia incidencia)
 		{
-			string respuesta = Resources.EditarIncidenciaDeControlDeRondas;
+			string titulo = Resources.EditarIncidenciaDeControlDeRondas;
 			if (esNuevo)
-				respuesta = Resources.NuevaIncidenciaDeControlDeRondas;
+				titulo = Resources.NuevaIncidenciaDeControlDeRondas;
 
 			gcIncidencia = new GestorClase();
 			gcIncidencia.OrigenDatos = new GestorClase.OrigenDatos_Objeto(incidencia.GetType(), incidencia);
@@ -207,7 +207,7 @@ namespace Modulo_ControlRondas
 
 			PGDialogoModal pgDialogoModal = new PGDialogoModal();
 			pgDialogoModal.OnAceptar += new PGDialogoModal.Delegate_General(ValidaRFID);
-			bool res = pgDialogoModal.Mostrar(respuesta, "", gcIncidencia); // El mostrar ya valida y te deja avisar al usuario.
+			bool res = pgDialogoModal.Mostrar(titulo, "", gcIncidencia); // El mostrar ya valida y te deja avisar al usuario.
 
 			REC_Recurso r = null;
 			if (res)
@@ -343,24 +343,24 @@ namespace Modulo_ControlRondas
                 return;
             // Se da el caso estupendo de que realmente va a actuar sobre un RON_Plantilla.
             DataGridViewRow dgv = _DGVRutas.SelectedRows[0];
-            RON_Plantilla ri = dgv.Tag as RON_Plantilla;
+            RON_Plantilla ruta = dgv.Tag as RON_Plantilla;
             if (!PGMessageBox.Preguntar("Está seguro de que desea eliminar la ruta seleccionada?"))
                 return;
             // A route that came from an earlier Cargar context is not tracked by the current one,
             // so it is attached before its steps and the route itself are queued for deletion.
-            if (!_DC.IsAttached(ri))
-                _DC.RON_Plantillas.Attach(ri);
+            if (!_DC.IsAttached(ruta))
+                _DC.RON_Plantillas.Attach(ruta);
             // The steps are deleted explicitly before the route.
-            _DC.RON_MarcaPlantillas.DeleteAllOnSubmit(ri.RON_MarcaPlantillas);
-            _DC.RON_Plantillas.DeleteOnSubmit(ri);// No me fío de los borrados en cascada.
-            rutas_borradas.Add(ri);
+            _DC.RON_MarcaPlantillas.DeleteAllOnSubmit(ruta.RON_MarcaPlantillas);
+            _DC.RON_Plantillas.DeleteOnSubmit(ruta);// No me fío de los borrados en cascada.
+            rutas_borradas.Add(ruta);
             RellenarListaRutas();
         }
 
         private void _PGPanelRutas_BotonNuevoPulsado(object sender)
         {
-            RON_Plantilla ri = new RON_Plantilla();
-            CreaRuta(ri);
+            RON_Plantilla ruta = new RON_Plantilla();
+            CreaRuta(ruta);
         }
 
         private void CreaRuta(RON_Plantilla ruta)
@@ -382,12 +382,12 @@ namespace Modulo_ControlRondas
         private void RellenarListaRutas()
         {
             _DGVRutas.Rows.Clear();
-            foreach (RON_Plantilla ri in _DC.RON_Plantillas)
+            foreach (RON_Plantilla ruta in _DC.RON_Plantillas)
             {
-                if (rutas_borradas.Contains(ri))
+                if (rutas_borradas.Contains(ruta))
                     continue;
                 int pos = _DGVRutas.Rows.Add(1);
-                InsertarRutaEnLista(pos, ri);
+                InsertarRutaEnLista(pos, ruta);
             }
         }
 
@@ -422,9 +422,9 @@ namespace Modulo_ControlRondas
 
         bool VentanaGestionRutas(bool esNuevo, RON_Plantilla ruta)
         {
-            string respuesta = Resources.EditarRutaDeControlDeRondas;
+            string titulo = Resources.EditarRutaDeControlDeRondas;
             if (esNuevo)
-                respuesta = Resources.NuevaRutaDeControlDeRondas;
+                titulo = Resources.NuevaRutaDeControlDeRondas;
 
             PGDialogoModal pgDialogoModal = new PGDialogoModal();
             // The other routes shown in the grid are passed to the route editor, which validates
@@ -434,9 +434,9 @@ namespace Modulo_ControlRondas
                 rutasExistentes.Add(dgvr.Tag as RON_Plantilla);
             FListaBotones flb = new FListaBotones(ref ruta, _DC, rutasExistentes);
             pgDialogoModal.OnAceptar += new PGDialogoModal.Delegate_General(flb.ValidaYGuarda);
-            var x = pgDialogoModal.Mostrar(respuesta, "", flb);
+            var res = pgDialogoModal.Mostrar(titulo, "", flb);
             pgDialogoModal.Dispose();
-            return x;
+            return res;
         }
 
         private void _PGPanelRutas_BotonExtra1Pulsado(object sender)
