@@ -315,10 +315,10 @@ namespace Modulo_ControlRondas.MonitorRondas
 
                     foreach (SCNObjeto objeto in paVisorPlanoVigilantes.Escena.Objetos.Where(o => o is SCNObjeto_Zona))
                     {
-                        var zz = objeto.Tag as PLA_Zona;
-                        if (zz != null)
+                        var zonaObjeto = objeto.Tag as PLA_Zona;
+                        if (zonaObjeto != null)
                         {
-                            if (zz == zona)
+                            if (zonaObjeto == zona)
                             {
                                 (objeto as SCNObjeto_Zona).Parpadear(true);
                                 bRefrescar = true;
@@ -736,10 +736,10 @@ namespace Modulo_ControlRondas.MonitorRondas
                                         // The photo is inset by 25% of the zone size. Example: a
                                         // zone 200 wide gives anchoSCN 50, so the image starts at
                                         // x 25 and is 150 wide.
-                                        float anchoSCN = (float)objeto.Ancho * (float)25 / 100;
-                                        float AltoSCN = (float)objeto.Alto * (float)25 / 100;
+                                        float anchoSCN = (float)objeto.Ancho * 25 / 100;
+                                        float AltoSCN = (float)objeto.Alto * 25 / 100;
 
-                                        oi.Area = new RectangleF((float)anchoSCN/2, (float)AltoSCN/2, objeto.Ancho- anchoSCN, objeto.Alto- AltoSCN);
+                                        oi.Area = new RectangleF(anchoSCN/2, AltoSCN/2, objeto.Ancho- anchoSCN, objeto.Alto- AltoSCN);
 
 
                                         oi.ID = recurso.ID;
@@ -871,8 +871,8 @@ namespace Modulo_ControlRondas.MonitorRondas
 
                                     // The reader icon is inset by 10%. Example: a zone 100 wide
                                     // gives 10, so the icon is at x 5 and is 90 wide.
-                                    float anchoSCN = (float)objeto.Ancho * (float)10 / 100;
-                                    float AltoSCN = (float)objeto.Alto * (float)10 / 100;
+                                    float anchoSCN = (float)objeto.Ancho * 10 / 100;
+                                    float AltoSCN = (float)objeto.Alto * 10 / 100;
 
                                     oi.Area = new RectangleF(anchoSCN / 2, AltoSCN / 2, objeto.Ancho - anchoSCN, objeto.Alto - AltoSCN);
                                     oi.ID = recurso.ID;
@@ -1120,9 +1120,9 @@ namespace Modulo_ControlRondas.MonitorRondas
                 // total history.
                 List<RON_DescargaNFC> list = _DC.RON_DescargaNFCs.ToList();
                 List<RON_DescargaNFC> Original = new List<RON_DescargaNFC>();
-                foreach (ObjetoVigilante lista in ObjetosLocalizados)
+                foreach (ObjetoVigilante vigilante in ObjetosLocalizados)
                 {
-                    Original.AddRange(lista.ListaPasos);
+                    Original.AddRange(vigilante.ListaPasos);
                 }
 
                 if (list == null && Original != null) return true; //o a la inversa
